@@ -1,0 +1,118 @@
+using System;
+
+namespace GameEd
+{
+	/// <summary>
+	/// Wraps either the entrance or the exit door of the current native level, chosen when
+	/// constructed.
+	/// </summary>
+	unsafe public class ExitDoor
+	{
+		/// <summary>
+		/// Needs the native app from Module1.jf; the pointer is taken once here and kept for the
+		/// object's lifetime.
+		/// </summary>
+		internal unsafe ExitDoor
+		(
+			Boolean EnteranceDoor,
+			GameEdControl OwnerControl
+		)
+		{
+			m_pPtr = (void*) 0;
+			m_OwnerControl = OwnerControl;
+
+			if (EnteranceDoor == true)
+			{
+				m_pPtr = (void*) Module1.ji(Module1.jf());
+			}
+			else
+			{
+				m_pPtr = (void*) Module1.jj(Module1.jf());
+			}
+		}
+
+		public unsafe int CellX
+		{
+			get
+			{
+				return *(int*) Module1.ip((global::ExitDoor*) m_pPtr);
+			}
+			set
+			{
+				*(int*) Module1.ip((global::ExitDoor*) m_pPtr) = value;
+			}
+		}
+
+		public unsafe int CellY
+		{
+			get
+			{
+				return *(int*) ((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 4);
+			}
+			set
+			{
+				*(int*) ((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 4) = value;
+			}
+		}
+
+		public unsafe int SwitchCellX
+		{
+			get
+			{
+				return *(int*) ((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 8);
+			}
+			set
+			{
+				*(int*) ((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 8) = value;
+			}
+		}
+
+		public unsafe int SwitchCellY
+		{
+			get
+			{
+				return *(int*) ((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 12);
+			}
+			set
+			{
+				*(int*) ((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 12) = value;
+			}
+		}
+
+		/// <summary>
+		/// The chamber is stored as one byte at offset 16, so indexes above 255 are truncated when
+		/// set.
+		/// </summary>
+		public unsafe Chamber OwnerChamber
+		{
+			get
+			{
+				// Indexes the owner control's Chambers array, so the stored byte must be below its
+				// length.
+				return m_OwnerControl.Chambers[(int) *((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 16)];
+			}
+			set
+			{
+				Byte bChamber = (Byte) value.Index;
+				*((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 16) = bChamber;
+			}
+		}
+
+		public object Tag
+		{
+			get
+			{
+				return m_objTag;
+			}
+			set
+			{
+				m_objTag = value;
+			}
+		}
+
+		object m_objTag;
+		unsafe private void* m_pPtr;
+
+		GameEdControl m_OwnerControl;
+	}
+}
