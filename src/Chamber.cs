@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
+using System.Linq;
 
 namespace GameEd
 {
@@ -187,6 +188,48 @@ namespace GameEd
 			m_Stairs.ListChanged += new ListChangedEventHandler(OnStairsAddedOrRemove);
 			m_Gates.ListChanged += new ListChangedEventHandler(OnGateAddedOrRemove);
 			m_WallTorches.ListChanged += new ListChangedEventHandler(OnWallTorchAddedOrRemove);
+		}
+
+		// Each handler binds the items that have no engine record yet and hands the engine the
+		// list's records in order, so that adding, removing and clearing all keep it in step.
+		unsafe void OnCollectableAddedOrRemove(object sender, ListChangedEventArgs e)
+		{
+			Module1.SetList(m_iIndex, Module1.CollectableList, m_Collectables.Select(delegate (Collectable c)
+			{
+				if (c.m_pPtr == null)
+					c.m_pPtr = c.Construct();
+				return (IntPtr) c.m_pPtr;
+			}).ToArray());
+		}
+
+		unsafe void OnStairsAddedOrRemove(object sender, ListChangedEventArgs e)
+		{
+			Module1.SetList(m_iIndex, Module1.StairsList, m_Stairs.Select(delegate (Stairs s)
+			{
+				if (s.m_pPtr == null)
+					s.m_pPtr = Module1.NewRecord(Module1.StairsList);
+				return (IntPtr) s.m_pPtr;
+			}).ToArray());
+		}
+
+		unsafe void OnGateAddedOrRemove(object sender, ListChangedEventArgs e)
+		{
+			Module1.SetList(m_iIndex, Module1.GateList, m_Gates.Select(delegate (Gate g)
+			{
+				if (g.m_pPtr == null)
+					g.m_pPtr = Module1.NewRecord(Module1.GateList);
+				return (IntPtr) g.m_pPtr;
+			}).ToArray());
+		}
+
+		unsafe void OnWallTorchAddedOrRemove(object sender, ListChangedEventArgs e)
+		{
+			Module1.SetList(m_iIndex, Module1.WallTorchList, m_WallTorches.Select(delegate (WallTorch t)
+			{
+				if (t.m_pPtr == null)
+					t.m_pPtr = Module1.NewRecord(Module1.WallTorchList);
+				return (IntPtr) t.m_pPtr;
+			}).ToArray());
 		}
 
 		object m_objTag;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -76,6 +77,17 @@ namespace GameEd
 			m_pApp = Module1.hz(Handle.ToPointer());
 			if (m_pApp == null)
 				throw new Exception("Failed to init game editor control");
+
+			m_aChambers = new Chamber[Module1.ChamberCount(m_pApp)];
+			for (int i = 0; i < m_aChambers.Length; i++)
+				m_aChambers[i] = new Chamber(i);
+
+			m_PyramidEnterance = new ExitDoor(true, this);
+			m_PyramidExit = new ExitDoor(false, this);
+
+			// The engine's monsters follow the list from now on, those added before Init included.
+			m_lstMonsters.ListChanged += new ListChangedEventHandler(OnMonsterAddedOrRemove);
+			m_lstMonsters.ResetBindings();
 
 			return;
 		}
@@ -297,6 +309,17 @@ namespace GameEd
 
 			if (components != null)
 				components.Dispose();
+		}
+
+		private unsafe void OnMonsterAddedOrRemove(object sender, ListChangedEventArgs e)
+		{
+			Module1.SetMonsters(m_lstMonsters.Select(delegate (Monster m)
+			{
+				if (m.m_pPtr == null)
+					m.m_pPtr = Module1.NewMonster((int) m.m_Type);
+				m.m_OwnerControl = this;
+				return (IntPtr) m.m_pPtr;
+			}).ToArray());
 		}
 
 		/// <summary>
