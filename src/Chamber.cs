@@ -19,7 +19,7 @@ namespace GameEd
 			if ((left > right) || (bottom > top))
 				throw new ArgumentException("Rectangle has invalid coordinates");
 
-			Module1.my(m_iIndex, top, left, bottom, right, fill);
+			Module1.SetBlocks(m_iIndex, top, left, bottom, right, fill);
 		}
 
 		/// <summary>
@@ -37,7 +37,7 @@ namespace GameEd
 			
 			for (int cellY = 0; cellY < CellsY; cellY++)
 			{
-				ushort* pBlocks = Module1.mz(m_iIndex, cellY);
+				ushort* pBlocks = Module1.GetBlocksRow(m_iIndex, cellY);
 				for (int cellX = 0; cellX < CellsX; cellX++)
 				{
 					// Only a cell value of 0xffff counts as filled; any other value is stored as
@@ -58,7 +58,7 @@ namespace GameEd
 
 			for (int cellY = 0; cellY < CellsY; cellY++)
 			{
-				ushort* pBlocks = Module1.mz(m_iIndex, cellY);
+				ushort* pBlocks = Module1.GetBlocksRow(m_iIndex, cellY);
 				for (int cellX = 0; cellX < CellsX; cellX++)
 				{
 					bool fillCell = bitArray[index++];
@@ -69,7 +69,7 @@ namespace GameEd
 			}
 
 			// calling SetBlocks here hydrates caches.
-			Module1.my(m_iIndex, 0, 0, 0, 0, bitArray[0]);
+			Module1.SetBlocks(m_iIndex, 0, 0, 0, 0, bitArray[0]);
 		}
 
 		/// <summary>
@@ -77,9 +77,9 @@ namespace GameEd
 		/// </summary>
 		public unsafe void ActivateForEditing()
 		{
-			if (Module1.jf() != null)
+			if (Module1.GetApp() != null)
 			{
-				Module1.mw(Module1.jf(), (Byte) m_iIndex, false);
+				Module1.ActivateChamber(Module1.GetApp(), (Byte) m_iIndex, false);
 			}
 		}
 

@@ -14,18 +14,18 @@ namespace GameEd
 		}
 
 		/// <summary>
-		/// CellX and CellY are ints at byte offsets 4 and 8 of the record that Module1.iy returns
+		/// CellX and CellY are ints at byte offsets 4 and 8 of the record that Module1.GetCollectableData returns
 		/// for the native object.
 		/// </summary>
 		public unsafe int CellX
 		{
 			get
 			{
-				return *(int*) ((byte*) Module1.iy((global::Collectable*) m_pPtr) + 4);
+				return *(int*) ((byte*) Module1.GetCollectableData((global::Collectable*) m_pPtr) + 4);
 			}
 			set
 			{
-				*(int*) ((byte*) Module1.iy((global::Collectable*) m_pPtr) + 4) = value;
+				*(int*) ((byte*) Module1.GetCollectableData((global::Collectable*) m_pPtr) + 4) = value;
 			}
 		}
 
@@ -33,11 +33,11 @@ namespace GameEd
 		{
 			get
 			{
-				return *(int*) ((byte*) Module1.iy((global::Collectable*) m_pPtr) + 8);
+				return *(int*) ((byte*) Module1.GetCollectableData((global::Collectable*) m_pPtr) + 8);
 			}
 			set
 			{
-				*(int*) ((byte*) Module1.iy((global::Collectable*) m_pPtr) + 8) = value;
+				*(int*) ((byte*) Module1.GetCollectableData((global::Collectable*) m_pPtr) + 8) = value;
 			}
 		}
 

@@ -9,7 +9,7 @@ namespace GameEd
 	unsafe public class ExitDoor
 	{
 		/// <summary>
-		/// Needs the native app from Module1.jf; the pointer is taken once here and kept for the
+		/// Needs the native app from Module1.GetApp; the pointer is taken once here and kept for the
 		/// object's lifetime.
 		/// </summary>
 		internal unsafe ExitDoor
@@ -23,11 +23,11 @@ namespace GameEd
 
 			if (EnteranceDoor == true)
 			{
-				m_pPtr = (void*) Module1.ji(Module1.jf());
+				m_pPtr = (void*) Module1.GetEntranceDoor(Module1.GetApp());
 			}
 			else
 			{
-				m_pPtr = (void*) Module1.jj(Module1.jf());
+				m_pPtr = (void*) Module1.GetExitDoor(Module1.GetApp());
 			}
 		}
 
@@ -35,11 +35,11 @@ namespace GameEd
 		{
 			get
 			{
-				return *(int*) Module1.ip((global::ExitDoor*) m_pPtr);
+				return *(int*) Module1.GetDoorData((global::ExitDoor*) m_pPtr);
 			}
 			set
 			{
-				*(int*) Module1.ip((global::ExitDoor*) m_pPtr) = value;
+				*(int*) Module1.GetDoorData((global::ExitDoor*) m_pPtr) = value;
 			}
 		}
 
@@ -47,11 +47,11 @@ namespace GameEd
 		{
 			get
 			{
-				return *(int*) ((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 4);
+				return *(int*) ((byte*) Module1.GetDoorData((global::ExitDoor*) m_pPtr) + 4);
 			}
 			set
 			{
-				*(int*) ((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 4) = value;
+				*(int*) ((byte*) Module1.GetDoorData((global::ExitDoor*) m_pPtr) + 4) = value;
 			}
 		}
 
@@ -59,11 +59,11 @@ namespace GameEd
 		{
 			get
 			{
-				return *(int*) ((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 8);
+				return *(int*) ((byte*) Module1.GetDoorData((global::ExitDoor*) m_pPtr) + 8);
 			}
 			set
 			{
-				*(int*) ((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 8) = value;
+				*(int*) ((byte*) Module1.GetDoorData((global::ExitDoor*) m_pPtr) + 8) = value;
 			}
 		}
 
@@ -71,11 +71,11 @@ namespace GameEd
 		{
 			get
 			{
-				return *(int*) ((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 12);
+				return *(int*) ((byte*) Module1.GetDoorData((global::ExitDoor*) m_pPtr) + 12);
 			}
 			set
 			{
-				*(int*) ((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 12) = value;
+				*(int*) ((byte*) Module1.GetDoorData((global::ExitDoor*) m_pPtr) + 12) = value;
 			}
 		}
 
@@ -89,12 +89,12 @@ namespace GameEd
 			{
 				// Indexes the owner control's Chambers array, so the stored byte must be below its
 				// length.
-				return m_OwnerControl.Chambers[(int) *((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 16)];
+				return m_OwnerControl.Chambers[(int) *((byte*) Module1.GetDoorData((global::ExitDoor*) m_pPtr) + 16)];
 			}
 			set
 			{
 				Byte bChamber = (Byte) value.Index;
-				*((byte*) Module1.ip((global::ExitDoor*) m_pPtr) + 16) = bChamber;
+				*((byte*) Module1.GetDoorData((global::ExitDoor*) m_pPtr) + 16) = bChamber;
 			}
 		}
 

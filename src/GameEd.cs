@@ -74,7 +74,7 @@ namespace GameEd
 		{
 			Application.Idle += new EventHandler(OnIdle);
 
-			m_pApp = Module1.hz(Handle.ToPointer());
+			m_pApp = Module1.CreateApp(Handle.ToPointer());
 			if (m_pApp == null)
 				throw new Exception("Failed to init game editor control");
 
@@ -106,7 +106,7 @@ namespace GameEd
 				// The native writer takes an ANSI path; the buffer is freed right after the call.
 				IntPtr pchFileName = Marshal.StringToHGlobalAnsi(fileName);
 
-				Boolean bSuccess = Module1.ia((SByte*) pchFileName.ToPointer());
+				Boolean bSuccess = Module1.SaveLvl((SByte*) pchFileName.ToPointer());
 				
 				Marshal.FreeHGlobal(pchFileName);
 
@@ -133,13 +133,13 @@ namespace GameEd
 				bw.Write((byte) m_PyramidEnterance.SwitchCellX);
 				bw.Write((byte) m_PyramidEnterance.SwitchCellY);
 				bw.Write((byte) m_PyramidEnterance.OwnerChamber.Index);
-				Module1.hk(fs, bfmtr, m_PyramidEnterance.Tag);
+				Module1.WriteTag(fs, bfmtr, m_PyramidEnterance.Tag);
 				bw.Write((byte) m_PyramidExit.CellX);
 				bw.Write((byte) m_PyramidExit.CellY);
 				bw.Write((byte) m_PyramidExit.SwitchCellX);
 				bw.Write((byte) m_PyramidExit.SwitchCellY);
 				bw.Write((byte) m_PyramidExit.OwnerChamber.Index);
-				Module1.hk(fs, bfmtr, m_PyramidExit.Tag);
+				Module1.WriteTag(fs, bfmtr, m_PyramidExit.Tag);
 
 				bw.Write(m_lstMonsters.Count);
 				foreach (Monster m in m_lstMonsters)
@@ -148,7 +148,7 @@ namespace GameEd
 					bw.Write((byte) m.SpawnCellX);
 					bw.Write((byte) m.SpawnCellY);
 					bw.Write((byte) m.SpawnChamber.Index);
-					Module1.hk(fs, bfmtr, m.Tag);
+					Module1.WriteTag(fs, bfmtr, m.Tag);
 				}
 
 				BitArray bitArray = new BitArray(Chamber.CellsCount);
@@ -160,7 +160,7 @@ namespace GameEd
 					c.GetBlocksMap(bitArray);
 					bitArray.CopyTo(abytes, 0);
 					bw.Write(abytes);
-					Module1.hk(fs, bfmtr, c.Tag);
+					Module1.WriteTag(fs, bfmtr, c.Tag);
 
 					bw.Write(c.Gates.Count);
 					foreach (Gate g in c.Gates)
@@ -169,7 +169,7 @@ namespace GameEd
 						bw.Write((byte) g.CellY);
 						bw.Write((byte) g.Height);
 						bw.Write((byte) ((g.LeftToRight == true) ? 1 : 0));
-						Module1.hk(fs, bfmtr, g.Tag);
+						Module1.WriteTag(fs, bfmtr, g.Tag);
 					}
 
 					bw.Write(c.Stairs.Count);
@@ -179,7 +179,7 @@ namespace GameEd
 						bw.Write((byte) s.BaseCellY);
 						bw.Write((byte) s.Rise);
 						bw.Write((byte) ((s.RisingLeft == true) ? 1 : 0));
-						Module1.hk(fs, bfmtr, s.Tag);
+						Module1.WriteTag(fs, bfmtr, s.Tag);
 					}
 
 					bw.Write(c.Collectables.Count);
@@ -206,7 +206,7 @@ namespace GameEd
 						{
 							bw.Write((byte) 3);
 						}
-						Module1.hk(fs, bfmtr, col.Tag);
+						Module1.WriteTag(fs, bfmtr, col.Tag);
 					}
 
 					bw.Write(c.WallTorches.Count);
@@ -215,7 +215,7 @@ namespace GameEd
 						bw.Write((byte) t.CellX);
 						bw.Write((byte) t.CellY);
 						bw.Write((byte) ((t.SwitchedOn == true) ? 1 : 0));
-						Module1.hk(fs, bfmtr, t.Tag);
+						Module1.WriteTag(fs, bfmtr, t.Tag);
 					}
 				}
 
@@ -227,7 +227,7 @@ namespace GameEd
 
 		public unsafe void PyramidPlay()
 		{
-			Module1.ie(m_pApp);
+			Module1.PlayPyramid(m_pApp);
 		}
 
 		public PyramidColor Color
@@ -279,7 +279,7 @@ namespace GameEd
 			set
 			{
 				m_bAudioMute = value;
-				Module1.ic(value);
+				Module1.SetAudioMute(value);
 			}
 		}
 
@@ -292,7 +292,7 @@ namespace GameEd
 			set
 			{
 				m_bShowGrid = value;
-				Module1.id(m_pApp, value);
+				Module1.SetShowGrid(m_pApp, value);
 			}
 		}
 
@@ -305,7 +305,7 @@ namespace GameEd
 			Application.Idle -= new EventHandler(OnIdle);
 
 			if (m_pApp != null)
-				Module1.ig(m_pApp);
+				Module1.DestroyApp(m_pApp);
 
 			if (components != null)
 				components.Dispose();
@@ -330,7 +330,7 @@ namespace GameEd
 		{
 			if (m_pApp != null)
 			{
-				Module1.ib();
+				Module1.StepApp();
 				Module1.PostMessageA((HWND__*) Handle.ToPointer(), 0, 0, 0);
 			}
 		}

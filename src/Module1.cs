@@ -10,7 +10,7 @@ internal static unsafe partial class Module1
 	/// Writes one KVL tag: a byte 0 for a null tag, else a byte 1 followed by the tag as the
 	/// formatter serialises it.
 	/// </summary>
-	internal static void hk(FileStream fs, BinaryFormatter bfmtr, object objTag)
+	internal static void WriteTag(FileStream fs, BinaryFormatter bfmtr, object objTag)
 	{
 		fs.WriteByte((byte) ((objTag == null) ? 0 : 1));
 

@@ -24,11 +24,11 @@ namespace GameEd
 		{
 			get
 			{
-				return *(ushort*) ((byte*) Module1.iz((global::Monster*) m_pPtr) + 4);
+				return *(ushort*) ((byte*) Module1.GetMonsterData((global::Monster*) m_pPtr) + 4);
 			}
 			set
 			{
-				*(short*) ((byte*) Module1.iz((global::Monster*) m_pPtr) + 4) = (short) value;
+				*(short*) ((byte*) Module1.GetMonsterData((global::Monster*) m_pPtr) + 4) = (short) value;
 
 			}
 		}
@@ -37,11 +37,11 @@ namespace GameEd
 		{
 			get
 			{
-				return *(ushort*) ((byte*) Module1.iz((global::Monster*) m_pPtr) + 6);
+				return *(ushort*) ((byte*) Module1.GetMonsterData((global::Monster*) m_pPtr) + 6);
 			}
 			set
 			{
-				*(short*) ((byte*) Module1.iz((global::Monster*) m_pPtr) + 6) = (short) value;
+				*(short*) ((byte*) Module1.GetMonsterData((global::Monster*) m_pPtr) + 6) = (short) value;
 			}
 		}
 
@@ -52,12 +52,12 @@ namespace GameEd
 		{
 			get
 			{
-				return m_OwnerControl.Chambers[(int) *((byte*) Module1.iz((global::Monster*) m_pPtr) + 2)];
+				return m_OwnerControl.Chambers[(int) *((byte*) Module1.GetMonsterData((global::Monster*) m_pPtr) + 2)];
 			}
 			set
 			{
 				Byte bChamber = (Byte) value.Index;
-				*((byte*) Module1.iz((global::Monster*) m_pPtr) + 2) = bChamber;
+				*((byte*) Module1.GetMonsterData((global::Monster*) m_pPtr) + 2) = bChamber;
 			}
 		}
 

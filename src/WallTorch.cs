@@ -29,7 +29,7 @@ namespace GameEd
 		}
 
 		/// <summary>
-		/// Reads the byte at offset 8 directly but writes through Module1.mv rather than storing
+		/// Reads the byte at offset 8 directly but writes through Module1.SwitchTorch rather than storing
 		/// the byte.
 		/// </summary>
 		public unsafe Boolean SwitchedOn
@@ -40,7 +40,7 @@ namespace GameEd
 			}
 			set
 			{
-				Module1.mv((global::Torch*) m_pPtr, value);
+				Module1.SwitchTorch((global::Torch*) m_pPtr, value);
 			}
 		}
 

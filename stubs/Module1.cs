@@ -64,7 +64,7 @@ internal static unsafe partial class Module1
 	const int c_iChambers = 4;
 
 	// The level: the entrance and exit door records, then each chamber's rows of cells, bottom
-	// row first. It is also the app pointer that hz returns.
+	// row first. It is also the app pointer that CreateApp returns.
 	static byte* s_pApp;
 	static IntPtr[,][] s_aLists;
 	static IntPtr[] s_aMonsters;
@@ -89,7 +89,7 @@ internal static unsafe partial class Module1
 		return p;
 	}
 
-	internal static void* hz(void* hWnd)
+	internal static void* CreateApp(void* hWnd)
 	{
 		s_pApp = Allocate(LevelSize);
 		s_aLists = new IntPtr[c_iChambers, s_aRecordSizes.Length][];
@@ -99,12 +99,12 @@ internal static unsafe partial class Module1
 		return s_pApp;
 	}
 
-	internal static void* jf()
+	internal static void* GetApp()
 	{
 		return s_pApp;
 	}
 
-	internal static void ig(void* pApp)
+	internal static void DestroyApp(void* pApp)
 	{
 		if (pApp == s_pApp)
 			s_pApp = null;
@@ -116,76 +116,76 @@ internal static unsafe partial class Module1
 		return c_iChambers;
 	}
 
-	internal static ExitDoor* ji(void* pApp)
+	internal static ExitDoor* GetEntranceDoor(void* pApp)
 	{
 		return (ExitDoor*) pApp;
 	}
 
-	internal static ExitDoor* jj(void* pApp)
+	internal static ExitDoor* GetExitDoor(void* pApp)
 	{
 		return (ExitDoor*) pApp + 1;
 	}
 
-	internal static void* ip(ExitDoor* pDoor)
+	internal static void* GetDoorData(ExitDoor* pDoor)
 	{
 		return pDoor;
 	}
 
-	internal static void* iy(Collectable* pCollectable)
+	internal static void* GetCollectableData(Collectable* pCollectable)
 	{
 		return pCollectable;
 	}
 
-	internal static void* iz(Monster* pMonster)
+	internal static void* GetMonsterData(Monster* pMonster)
 	{
 		return pMonster;
 	}
 
-	internal static ushort* mz(int iChamber, int iCellY)
+	internal static ushort* GetBlocksRow(int iChamber, int iCellY)
 	{
 		ushort* pCells = (ushort*) (s_pApp + 2 * sizeof(ExitDoor));
 		return pCells + (iChamber * GameEd.Chamber.CellsY + iCellY) * GameEd.Chamber.CellsX;
 	}
 
-	internal static void my(int iChamber, int iTop, int iLeft, int iBottom, int iRight, bool bFill)
+	internal static void SetBlocks(int iChamber, int iTop, int iLeft, int iBottom, int iRight, bool bFill)
 	{
 		for (int y = iBottom; y <= iTop; y++)
 			for (int x = iLeft; x <= iRight; x++)
-				mz(iChamber, y)[x] = (ushort) (bFill ? 0xffff : 0);
+				GetBlocksRow(iChamber, y)[x] = (ushort) (bFill ? 0xffff : 0);
 	}
 
 	/// <summary>
 	/// The stand-in ignores the third argument.
 	/// </summary>
-	internal static void mw(void* pApp, byte bChamber, bool b)
+	internal static void ActivateChamber(void* pApp, byte bChamber, bool b)
 	{
 		s_iEditedChamber = bChamber;
 	}
 
-	internal static void mv(Torch* pTorch, bool bSwitchedOn)
+	internal static void SwitchTorch(Torch* pTorch, bool bSwitchedOn)
 	{
 		pTorch->SwitchedOn = (byte) (bSwitchedOn ? 1 : 0);
 	}
 
-	internal static void ib()
+	internal static void StepApp()
 	{
 		if (s_bPlaying)
 			s_lFrames++;
 	}
 
-	internal static void ic(bool bMute)
+	internal static void SetAudioMute(bool bMute)
 	{
 		s_bAudioMute = bMute;
 	}
 
-	internal static void id(void* pApp, bool bShowGrid)
+	internal static void SetShowGrid(void* pApp, bool bShowGrid)
 	{
 		s_bShowGrid = bShowGrid;
 	}
 
-	internal static void ie(void* pApp)
+	internal static void PlayPyramid(void* pApp)
 	{
-		s_iEditedChamber = ji(pApp)->Chamber;
+		s_iEditedChamber = GetEntranceDoor(pApp)->Chamber;
 		s_bPlaying = true;
 	}
 
@@ -237,7 +237,7 @@ internal static unsafe partial class Module1
 	/// held, then per chamber each list and last the monsters, each list as a count and its raw
 	/// records. False when there is no engine or the file can't be written.
 	/// </summary>
-	internal static bool ia(sbyte* pchFileName)
+	internal static bool SaveLvl(sbyte* pchFileName)
 	{
 		if (s_pApp == null)
 			return false;
