@@ -42,8 +42,7 @@ namespace GameEd
 				{
 					// Only a cell value of 0xffff counts as filled; any other value is stored as
 					// empty.
-					bool fillCell = (pBlocks[cellX] == 0xffff) ? true : false;
-					bitArray[index++] = fillCell;
+					bitArray[index++] = pBlocks[cellX] == 0xffff;
 				}
 			}
 		}
@@ -61,10 +60,9 @@ namespace GameEd
 				ushort* pBlocks = Module1.GetBlocksRow(m_iIndex, cellY);
 				for (int cellX = 0; cellX < CellsX; cellX++)
 				{
-					bool fillCell = bitArray[index++];
 					// Writes straight into native row memory, so the engine's derived state must
 					// be refreshed afterwards.
-					pBlocks[cellX] = (ushort) ((fillCell == true) ? 0xffff : 0);
+					pBlocks[cellX] = (ushort) (bitArray[index++] ? 0xffff : 0);
 				}
 			}
 

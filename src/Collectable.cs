@@ -8,11 +8,6 @@ namespace GameEd
 	{
 		object m_objTag;
 
-		public unsafe Collectable()
-		{
-			m_pPtr = (void*) 0;
-		}
-
 		/// <summary>
 		/// CellX and CellY are ints at byte offsets 4 and 8 of the record that Module1.GetCollectableData returns
 		/// for the native object.

@@ -18,16 +18,15 @@ namespace GameEd
 			GameEdControl OwnerControl
 		)
 		{
-			m_pPtr = (void*) 0;
 			m_OwnerControl = OwnerControl;
 
-			if (EnteranceDoor == true)
+			if (EnteranceDoor)
 			{
-				m_pPtr = (void*) Module1.GetEntranceDoor(Module1.GetApp());
+				m_pPtr = Module1.GetEntranceDoor(Module1.GetApp());
 			}
 			else
 			{
-				m_pPtr = (void*) Module1.GetExitDoor(Module1.GetApp());
+				m_pPtr = Module1.GetExitDoor(Module1.GetApp());
 			}
 		}
 
@@ -89,12 +88,11 @@ namespace GameEd
 			{
 				// Indexes the owner control's Chambers array, so the stored byte must be below its
 				// length.
-				return m_OwnerControl.Chambers[(int) *((byte*) Module1.GetDoorData((global::ExitDoor*) m_pPtr) + 16)];
+				return m_OwnerControl.Chambers[*((byte*) Module1.GetDoorData((global::ExitDoor*) m_pPtr) + 16)];
 			}
 			set
 			{
-				Byte bChamber = (Byte) value.Index;
-				*((byte*) Module1.GetDoorData((global::ExitDoor*) m_pPtr) + 16) = bChamber;
+				*((byte*) Module1.GetDoorData((global::ExitDoor*) m_pPtr) + 16) = (byte) value.Index;
 			}
 		}
 

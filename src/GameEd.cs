@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 
 namespace GameEd
@@ -47,7 +48,6 @@ namespace GameEd
 		/// </summary>
 		public unsafe GameEdControl()
 		{
-			m_pApp = (void*) 0;
 			m_bAudioMute = false;
 			m_PyramidColor = PyramidColor.Yellow;
 			m_lstMonsters = new BindingList<Monster>();
@@ -88,8 +88,6 @@ namespace GameEd
 			// The engine's monsters follow the list from now on, those added before Init included.
 			m_lstMonsters.ListChanged += new ListChangedEventHandler(OnMonsterAddedOrRemove);
 			m_lstMonsters.ResetBindings();
-
-			return;
 		}
 
 		/// <summary>
@@ -99,8 +97,6 @@ namespace GameEd
 		/// </summary>
 		public unsafe void PyramidSave(String fileName, PyramidSaveType saveType)
 		{
-			BinaryWriter bw = null;
-
 			if (saveType == PyramidSaveType.LVL)
 			{
 				// The native writer takes an ANSI path; the buffer is freed right after the call.
@@ -110,7 +106,7 @@ namespace GameEd
 				
 				Marshal.FreeHGlobal(pchFileName);
 
-				if (bSuccess == false)
+				if (!bSuccess)
 				{
 					throw new Exception("Error writing LVL file");
 				}
@@ -119,9 +115,9 @@ namespace GameEd
 			}
 
 			using (FileStream fs = new FileStream(fileName, FileMode.Create))
-			using (bw = new BinaryWriter(fs))
+			using (BinaryWriter bw = new BinaryWriter(fs))
 			{
-				System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bfmtr = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+				BinaryFormatter bfmtr = new BinaryFormatter();
 
 				bw.Write(-1163023408);
 				bw.Write((byte) m_PyramidColor);
@@ -168,7 +164,7 @@ namespace GameEd
 						bw.Write((byte) g.CellX);
 						bw.Write((byte) g.CellY);
 						bw.Write((byte) g.Height);
-						bw.Write((byte) ((g.LeftToRight == true) ? 1 : 0));
+						bw.Write((byte) (g.LeftToRight ? 1 : 0));
 						Module1.WriteTag(fs, bfmtr, g.Tag);
 					}
 
@@ -178,7 +174,7 @@ namespace GameEd
 						bw.Write((byte) s.BaseCellX);
 						bw.Write((byte) s.BaseCellY);
 						bw.Write((byte) s.Rise);
-						bw.Write((byte) ((s.RisingLeft == true) ? 1 : 0));
+						bw.Write((byte) (s.RisingLeft ? 1 : 0));
 						Module1.WriteTag(fs, bfmtr, s.Tag);
 					}
 
@@ -188,21 +184,21 @@ namespace GameEd
 						bw.Write((byte) col.CellX);
 						bw.Write((byte) col.CellY);
 						// A collectable of none of these types writes no kind byte, only its tag.
-						if (typeof(Axe).IsInstanceOfType(col))
+						if (col is Axe)
 						{
 							bw.Write((byte) 0);
 						}
-						else if (typeof(Sword).IsInstanceOfType(col))
+						else if (col is Sword)
 						{
 							bw.Write((byte) 1);
 						}
-						else if (typeof(Treasure).IsInstanceOfType(col))
+						else if (col is Treasure)
 						{
 							// Treasure alone adds a colour byte after the kind byte.
 							bw.Write((byte) 2);
 							bw.Write((byte) ((Treasure) col).TresureColor);
 						}
-						else if (typeof(Torch).IsInstanceOfType(col))
+						else if (col is Torch)
 						{
 							bw.Write((byte) 3);
 						}
@@ -214,7 +210,7 @@ namespace GameEd
 					{
 						bw.Write((byte) t.CellX);
 						bw.Write((byte) t.CellY);
-						bw.Write((byte) ((t.SwitchedOn == true) ? 1 : 0));
+						bw.Write((byte) (t.SwitchedOn ? 1 : 0));
 						Module1.WriteTag(fs, bfmtr, t.Tag);
 					}
 				}
@@ -354,7 +350,7 @@ namespace GameEd
 		/// </summary>
 		protected override void Dispose(Boolean bDisposing)
 		{
-			if (bDisposing == true)
+			if (bDisposing)
 			{
 				try
 				{

@@ -29,7 +29,6 @@ namespace GameEd
 			set
 			{
 				*(short*) ((byte*) Module1.GetMonsterData((global::Monster*) m_pPtr) + 4) = (short) value;
-
 			}
 		}
 
@@ -52,12 +51,11 @@ namespace GameEd
 		{
 			get
 			{
-				return m_OwnerControl.Chambers[(int) *((byte*) Module1.GetMonsterData((global::Monster*) m_pPtr) + 2)];
+				return m_OwnerControl.Chambers[*((byte*) Module1.GetMonsterData((global::Monster*) m_pPtr) + 2)];
 			}
 			set
 			{
-				Byte bChamber = (Byte) value.Index;
-				*((byte*) Module1.GetMonsterData((global::Monster*) m_pPtr) + 2) = bChamber;
+				*((byte*) Module1.GetMonsterData((global::Monster*) m_pPtr) + 2) = (byte) value.Index;
 			}
 		}
 

@@ -51,11 +51,11 @@ namespace GameEd
 		{
 			get
 			{
-				return *((byte*) m_pPtr + 0xc) != 0;
+				return *((byte*) m_pPtr + 12) != 0;
 			}
 			set
 			{
-				*(Boolean*) ((byte*) m_pPtr + 0xc) = value;
+				*(Boolean*) ((byte*) m_pPtr + 12) = value;
 			}
 		}
 
