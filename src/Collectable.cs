@@ -9,8 +9,8 @@ namespace GameEd
 		object m_objTag;
 
 		/// <summary>
-		/// CellX and CellY are ints at byte offsets 4 and 8 of the record that Module1.GetCollectableData returns
-		/// for the native object.
+		/// CellX and CellY are ints at byte offsets 4 and 8 of the record that
+		/// Module1.GetCollectableData returns for the native object.
 		/// </summary>
 		public unsafe int CellX
 		{

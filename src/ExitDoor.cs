@@ -9,8 +9,8 @@ namespace GameEd
 	unsafe public class ExitDoor
 	{
 		/// <summary>
-		/// Needs the native app from Module1.GetApp; the pointer is taken once here and kept for the
-		/// object's lifetime.
+		/// Needs the native app from Module1.GetApp; the pointer is taken once here and kept for
+		/// the object's lifetime.
 		/// </summary>
 		internal unsafe ExitDoor
 		(

@@ -29,8 +29,8 @@ namespace GameEd
 		}
 
 		/// <summary>
-		/// Reads the byte at offset 8 directly but writes through Module1.SwitchTorch rather than storing
-		/// the byte.
+		/// Reads the byte at offset 8 directly but writes through Module1.SwitchTorch rather than
+		/// storing the byte.
 		/// </summary>
 		public unsafe Boolean SwitchedOn
 		{
